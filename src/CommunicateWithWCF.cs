@@ -96,7 +96,9 @@ namespace WCFCommLibrary
             {
                 try
                 {
-                    SetInfo(CreateIUI(), obj);
+                    IUI proxy = CreateIUI();
+                    SetInfo(proxy, obj);
+                    ((IClientChannel)proxy).Close();
                 }
                 catch (Exception ex)
                 {
@@ -114,9 +116,12 @@ namespace WCFCommLibrary
             {
                 try
                 {
-                    // Each call opens a new channel from the shared factory. CreateIUI replaces
-                    // the factory only when it is missing or faulted.
-                    return Get(CreateIUI(), t);
+                    // Each call opens a new channel from the shared factory and closes it after a
+                    // reply. CreateIUI replaces the factory only when it is missing or faulted.
+                    IUI proxy = CreateIUI();
+                    object obj = Get(proxy, t);
+                    ((IClientChannel)proxy).Close();
+                    return obj;
                 }
                 catch (Exception ex)
                 {

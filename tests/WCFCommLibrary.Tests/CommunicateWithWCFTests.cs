@@ -2,6 +2,7 @@ using ConfigServer;
 using ConfigServerLib;
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.ServiceModel;
 using WCFCommLibrary;
 using Xunit;
@@ -49,6 +50,19 @@ namespace WCFCommLibrary.Tests
             wcf.SetInfo(Scene("Hall", "Podium"));
 
             Assert.Equal(new[] { "Hall", "Podium" }, FetchScenes());
+        }
+
+        [Fact]
+        public void SaveAndFetchCloseTheirChannels()
+        {
+            wcf.SetInfo(Scene("Hall"));
+            FetchScenes();
+
+            // Mono keeps each channel that the shared factory opened in a private list.
+            object factory = typeof(CommunicateWithWCF).GetField("iui", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wcf);
+            var channels = (List<IClientChannel>)typeof(ChannelFactory).GetField("opened_channels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(factory);
+            Assert.NotEmpty(channels);
+            Assert.All(channels, channel => Assert.Equal(CommunicationState.Closed, channel.State));
         }
 
         [Fact]
