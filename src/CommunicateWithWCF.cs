@@ -209,9 +209,9 @@ namespace WCFCommLibrary
                         obj = others;
                         break;
                     case 10:
-                        RTSPLivingInfo livingInfo = null;
-                        proxy.Get(ref livingInfo);
-                        obj = livingInfo;
+                        RTSPLivingInfo rtspLivingInfo = null;
+                        proxy.Get(ref rtspLivingInfo);
+                        obj = rtspLivingInfo;
                         break;
                     case 11:
                         ResLivingInfo resLivingInfo = null;
@@ -224,9 +224,9 @@ namespace WCFCommLibrary
                         obj = cloudPlatForm;
                         break;
                     case 13:
-                        KeyInfo keic = null;
-                        proxy.Get(ref keic);
-                        obj = keic;
+                        KeyInfo keyInfo = null;
+                        proxy.Get(ref keyInfo);
+                        obj = keyInfo;
                         break;
                     case 14:
                         CustomOneClass customone = null;
@@ -480,18 +480,18 @@ namespace WCFCommLibrary
             }
             else if (obj.GetType().Equals(typeof(LogoInfo)))
             {
-                LogoInfo film = (LogoInfo)obj;
-                proxy.Set(film);
+                LogoInfo logo = (LogoInfo)obj;
+                proxy.Set(logo);
             }
             else if (obj.GetType().Equals(typeof(CaptionInfo)))
             {
-                CaptionInfo film = (CaptionInfo)obj;
-                proxy.Set(film);
+                CaptionInfo caption = (CaptionInfo)obj;
+                proxy.Set(caption);
             }
             else if (obj.GetType().Equals(typeof(SceneInfo)))
             {
-                SceneInfo film = (SceneInfo)obj;
-                proxy.Set(film);
+                SceneInfo scene = (SceneInfo)obj;
+                proxy.Set(scene);
             }
             else if (obj.GetType().Equals(typeof(AutoVGASwitchInfo)))
             {
