@@ -16,7 +16,7 @@ namespace WCFCommLibrary
         /// first call to Instance.
         /// </summary>
         private static CommunicateWithWCF instance = new CommunicateWithWCF();
-        private ChannelFactory<IUI> iui;
+        private ChannelFactory<IUI> channelFactory;
         private static readonly object httpLock = new object();
 
         private CommunicateWithWCF()
@@ -53,7 +53,7 @@ namespace WCFCommLibrary
             return instance;
         }
 
-        private ChannelFactory<IUI> CreateChannel()
+        private ChannelFactory<IUI> CreateChannelFactory()
         {
             BasicHttpBinding uiBind = new BasicHttpBinding();
             BasicHttpSecurity uiSecu = new BasicHttpSecurity();
@@ -61,9 +61,9 @@ namespace WCFCommLibrary
             uiSecu.Mode = BasicHttpSecurityMode.None;
             uiBind.Security = uiSecu;
             string uiPath = string.Format(@"http://{0}:{1}/UIServices", configIp, configPort);
-            ChannelFactory<IUI> iuiChannel = new ChannelFactory<IUI>(uiBind, uiPath);
+            ChannelFactory<IUI> factory = new ChannelFactory<IUI>(uiBind, uiPath);
 
-            return iuiChannel;
+            return factory;
         }
 
         public void Close()
@@ -72,13 +72,13 @@ namespace WCFCommLibrary
             {
                 // Errors while closing are swallowed, and the field is cleared even if Close
                 // throws, so the next call always starts from a new factory.
-                if (this.iui != null)
+                if (this.channelFactory != null)
                 {
-                    this.iui.Close();
+                    this.channelFactory.Close();
                 }
             }
             catch { }
-            this.iui = null;
+            this.channelFactory = null;
         }
 
         /// <summary>
@@ -141,11 +141,11 @@ namespace WCFCommLibrary
         {
             // The factory is reused until it faults. Close sets it to null, which also forces a
             // rebuild.
-            if (iui == null || iui.State == CommunicationState.Faulted)
+            if (channelFactory == null || channelFactory.State == CommunicationState.Faulted)
             {
-                iui = CreateChannel();
+                channelFactory = CreateChannelFactory();
             }
-            return iui.CreateChannel();
+            return channelFactory.CreateChannel();
         }
 
         private object Get(IUI proxy, int t)
@@ -569,17 +569,17 @@ namespace WCFCommLibrary
         {
             lock (httpLock)
             {
-                ChannelFactory<IUI> proxy = null;
+                ChannelFactory<IUI> factory = null;
                 try
                 {
-                    proxy = CreateChannel();
-                    proxy.CreateChannel().DeleteScene(name);
+                    factory = CreateChannelFactory();
+                    factory.CreateChannel().DeleteScene(name);
                 }
                 finally
                 {
-                    if (proxy != null)
+                    if (factory != null)
                     {
-                        proxy.Close();
+                        factory.Close();
                     }
                 }
             }

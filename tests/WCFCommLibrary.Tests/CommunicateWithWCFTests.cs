@@ -59,7 +59,7 @@ namespace WCFCommLibrary.Tests
             FetchScenes();
 
             // Mono keeps each channel that the shared factory opened in a private list.
-            object factory = typeof(CommunicateWithWCF).GetField("iui", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wcf);
+            object factory = typeof(CommunicateWithWCF).GetField("channelFactory", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wcf);
             var channels = (List<IClientChannel>)typeof(ChannelFactory).GetField("opened_channels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(factory);
             Assert.NotEmpty(channels);
             Assert.All(channels, channel => Assert.Equal(CommunicationState.Closed, channel.State));
