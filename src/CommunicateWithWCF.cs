@@ -25,7 +25,7 @@ namespace WCFCommLibrary
             {
                 // Runs once, when the static instance is created on first use of the type. Later
                 // changes to the settings are not picked up.
-                configIp = System.Configuration.ConfigurationManager.AppSettings["ConfigIP"];
+                configIp = ConfigurationManager.AppSettings["ConfigIP"];
                 // A missing or empty ConfigUIPort falls back to 8086. A value that is not an
                 // integer makes int.Parse throw. The catch then logs it, configIp stays as read,
                 // and configPort keeps its earlier value of 0.
